@@ -185,3 +185,56 @@ public class WheelSelect : MonoBehaviour
 		wheelButtons[id].Select();
 	}
 }
+
+public class MnGarageUI : Singleton<MnGarageUI>
+{
+	public ColorSelect colorSelect;
+	public WheelSelect wheelSelect;
+
+	void Start()
+	{
+		colorSelect.UpdateButtons();
+		wheelSelect.UpdateButtons();
+		colorSelect.SelectColor(Singleton<MnAssets>.ins.currentCarSave.paint);
+		wheelSelect.SelectWheel(Singleton<MnAssets>.ins.currentCarSave.wheel);
+	}
+
+	public void SelectColor(byte id)
+	{
+		AssetCarSave carSave = Singleton<MnAssets>.ins.currentCarSave;
+		if (!carSave.paints.Get(id) && !Buy(ref carSave.paints, id, Singleton<MnAssets>.ins.dbColors.GetByIndex(id).price)) { return; }
+		carSave.paint = id;
+		carSave.Save();
+		colorSelect.UpdateButtons();
+		Singleton<MnGameUI>.ins.UpdateAll();
+	}
+
+	public void SelectWheel(byte id)
+	{
+		AssetCarSave carSave = Singleton<MnAssets>.ins.currentCarSave;
+		if (!carSave.wheels.Get(id) && !Buy(ref carSave.wheels, id, Singleton<MnAssets>.ins.dbParts.db0[1].GetByIndex(id).price)) { return; }
+		carSave.wheel = id;
+		carSave.Save();
+		wheelSelect.UpdateButtons();
+		Singleton<MnGameUI>.ins.UpdateAll();
+	}
+
+	bool Buy(ref bool[] owned, byte id, int price)
+	{
+		PlayerSave playerSave = Singleton<MnPlayer>.ins.playerSave;
+		if (playerSave.money < price) {
+			Singleton<MnPopup>.ins.Show(null);
+			Singleton<MnPopup>.ins.infoLabel.text = Localization.Get("noMoney");
+			return false;
+		}
+		playerSave.money -= price;
+		ArrayEx.Set(ref owned, id, true, true);
+		Singleton<MnPlayer>.ins.Save();
+		return true;
+	}
+
+	public void Play()
+	{
+		Singleton<MnLoader>.ins.LoadLevel(4, true);
+	}
+}

@@ -169,3 +169,9 @@ public class LevelButton : MonoBehaviour
 		}
 	}
 }
+
+public class MnLevelMap : Singleton<MnLevelMap>
+{
+	public GameObject unlockAllCars;
+	public LevelButton[] levelButtons;
+}

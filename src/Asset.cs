@@ -1,0 +1,6 @@
+public class Asset
+{
+	public byte id;
+	public string name;
+	public int price;
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class AssetColor : Asset
+{
+	public Color color;
+}

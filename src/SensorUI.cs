@@ -1,0 +1,6 @@
+using UnityEngine;
+
+// The parking sensor's display.
+public class SensorUI : MonoBehaviour
+{
+}
