@@ -115,10 +115,10 @@ public class GameTests
 		Assert.Equal("Fasten your seat belt", Text("MnControlUI/infoLabel"));
 		Run("click MnControlUI SeatBelt|click MnControlUI SetSignal 0");
 		Assert.False(Active("seatBeltButton") || Active("iconBelt") || Active("infoObject"));
-		Assert.True(Active("car/signals0") && Active("iconSignals0"));
+		Assert.True(Active("car/signals0") && Active("iconSignals0") && !Active("iconSignals1"));
 		Run("click MnControlUI SetSignal 1|click MnControlUI FrontLightChange");
 		Assert.True(Active("car/signals1") && !Active("MnControlUI/signals0"));
-		Assert.True(Active("car/frontLights0") && !Active("car/frontLights1") && Active("iconLights1"));
+		Assert.True(Active("car/frontLights0") && !Active("car/frontLights1") && Active("iconLights1") && !Active("iconLights0"));
 		Run("click MnControlUI FrontLightChange|click MnControlUI FrontLightChange");
 		Assert.False(Active("car/frontLights0"));
 		Run("click MnControlUI SetGear 0|click MnControlUI NextCam");
