@@ -10,7 +10,6 @@ public class MnAvatar : Singleton<MnAvatar>
 	public bool isEngine;
 	public float horizontal, vertical, brake;
 	Vector3 euler;
-	float tempZ;
 
 	void Awake()
 	{
@@ -59,7 +58,7 @@ public class MnAvatar : Singleton<MnAvatar>
 	void LateUpdate()
 	{
 		// The brake light is on whenever any brake input is held.
-		effectsBody.backLights[1].SetActive(!(brake == 0));
+		effectsBody.backLights[1].SetActive(brake != 0);
 	}
 
 	public void Reset()
