@@ -75,7 +75,7 @@ public class MnGameUI : Singleton<MnGameUI>
 		System.Collections.Generic.List<EventDelegate> failDelegs = new System.Collections.Generic.List<EventDelegate>();
 		EventDelegate.Set(failDelegs, () => {RestoreFailed();});
 		Singleton<MnPurchase>.ins.onRestoreFail = failDelegs;
-		Singleton<MnPurchase>.ins.RestorePuchases();
+		Singleton<MnPurchase>.ins.RestorePurchases();
 
 		Singleton<MnPopup>.ins.Show(null);
 		Singleton<MnPopup>.ins.infoLabel.text = Localization.Get("waiting");

@@ -12,7 +12,7 @@ public class MnPurchase : Singleton<MnPurchase>
 		DontDestroyOnLoad(gameObject);
 	}
 
-	public void RestorePuchases()
+	public void RestorePurchases()
 	{
 		SA_Singleton<UM_InAppPurchaseManager>.instance.RestorePurchases(OnRestore);
 	}
