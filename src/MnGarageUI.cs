@@ -66,8 +66,7 @@ public class ColorSelect : MonoBehaviour
 	{
 		// One button per colour asset, stored by asset id, so ids must run from 0 to count-1.
 		colorButtons = new ColorButton[Singleton<MnAssets>.ins.dbColors.assets.Length];
-		int qty = colorButtons.Length;
-		for (int i=0; i<qty; i++) {
+		for (int i=0; i<colorButtons.Length; i++) {
 			ColorButton cb = Instantiate(colorButtonPrefab).GetComponent<ColorButton>();
 			cb.transform.SetParent(transform);
 			cb.transform.Reset();
@@ -83,8 +82,7 @@ public class ColorSelect : MonoBehaviour
 
 	public void UpdateButtons()
 	{
-		int qty = colorButtons.Length;
-		for (int i=0; i<qty; i++) {
+		for (int i=0; i<colorButtons.Length; i++) {
 			colorButtons[i].UpdateButton();
 		}
 	}
@@ -158,8 +156,7 @@ public class WheelSelect : MonoBehaviour
 		// Wheels come from parts group 1; buttons are stored by asset id, so ids must run from 0
 		// to count-1.
 		wheelButtons = new WheelButton[Singleton<MnAssets>.ins.dbParts.db0[1].assets.Length];
-		int qty = wheelButtons.Length;
-		for (int i=0; i<qty; i++) {
+		for (int i=0; i<wheelButtons.Length; i++) {
 			WheelButton wb = Instantiate(wheelButtonPrefab).GetComponent<WheelButton>();
 			wb.transform.SetParent(transform);
 			wb.transform.Reset();
@@ -174,8 +171,7 @@ public class WheelSelect : MonoBehaviour
 
 	public void UpdateButtons()
 	{
-		int qty = wheelButtons.Length;
-		for (int i=0; i<qty; i++) {
+		for (int i=0; i<wheelButtons.Length; i++) {
 			wheelButtons[i].UpdateButton();
 		}
 	}
